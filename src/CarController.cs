@@ -253,6 +253,18 @@ public class CarController : MonoBehaviour {
 		}
 	}
 	
+	/// <summary>
+	/// Cranks the engine for a second, then gives it fuel again.
+	/// </summary>
+	internal IEnumerator StartEngine()
+	{
+		engineStarting = true;
+		yield return new WaitForSeconds(1.0f);
+		engineRunning = true;
+		fuelInput = 1.0f;
+		engineStarting = false;
+	}
+
 	// TouchInput
 	void Inputs()
 	{
