@@ -30,7 +30,7 @@ namespace UnityEngine
 
         public override bool Equals(object other)
         {
-            return other is Object && this == (Object)other;
+            return ReferenceEquals(this, other);
         }
 
         public override int GetHashCode()
@@ -43,12 +43,11 @@ namespace UnityEngine
             if (!obj)
                 return;
             obj.destroyed = true;
-            Component component = obj as Component;
-            if (component != null)
-                component.gameObject.components.Remove(component);
-            GameObject gameObject = obj as GameObject;
-            if (gameObject != null)
+            if (obj is Component)
+                ((Component)obj).gameObject.components.Remove((Component)obj);
+            if (obj is GameObject)
             {
+                GameObject gameObject = (GameObject)obj;
                 foreach (Transform child in gameObject.transform.children.ToArray())
                     Destroy(child.gameObject);
                 foreach (Component c in gameObject.components)
