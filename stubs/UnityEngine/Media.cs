@@ -47,13 +47,12 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public readonly int width, height;
+        private readonly int width;
         private readonly Color[] pixels;
 
         public Texture2D(int width, int height)
         {
             this.width = width;
-            this.height = height;
             pixels = new Color[width * height];
         }
 
