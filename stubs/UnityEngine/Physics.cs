@@ -95,7 +95,7 @@ namespace UnityEngine
 
         internal static void Step()
         {
-            foreach (Rigidbody body in EngineLoop.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()).ToArray())
+            foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
             {
                 if (!body.isKinematic)
                     Step(body, Time.fixedDeltaTime);
