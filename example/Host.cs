@@ -34,7 +34,9 @@ public static class Host
                 return words.Length < 3 ? "click takes OBJECT METHOD [ARG]" : Click(words[1], words[2], words.Length > 3 ? words[3] : null);
             case "press":
             case "release":
-                return words.Length < 2 ? words[0] + " takes a touch area" : Touch(words[1], words[0] == "press");
+                return words.Length < 2 ? words[0] + " takes a touch area" : Touch(words[0], words[1], words[1]);
+            case "slide":
+                return words.Length < 3 ? "slide takes FROM TO" : Touch(words[0], words[1], words[2]);
             case "enter":
             case "exit":
             case "hit":
@@ -61,18 +63,23 @@ public static class Host
         return string.Empty;
     }
 
-    private static string Touch(string name, bool down)
+    /// <summary>
+    /// The finger that went down on FROM goes down on, lifts from, or slides onto the touch area TO.
+    /// </summary>
+    private static string Touch(string kind, string from, string to)
     {
-        int finger = Array.IndexOf(touchAreas, name);
-        GameObject area = GameObject.Find(name);
-        if (finger < 0 || !area)
-            return "no touch area named " + name;
+        int finger = Array.IndexOf(touchAreas, from);
+        GameObject area = GameObject.Find(to);
+        if (finger < 0 || !area || !touchAreas.Contains(to))
+            return "no touch area named " + (finger < 0 ? from : to);
         MultiTouchUI touch = area.transform.parent.GetComponent<MultiTouchUI>();
         PointerEventData pointer = new PointerEventData { pointerId = finger, pointerCurrentRaycast = new RaycastResult { gameObject = area } };
-        if (down)
+        if (kind == "press")
             touch.OnPointerDown(pointer);
-        else
+        else if (kind == "release")
             touch.OnPointerUp(pointer);
+        else
+            touch.OnDrag(pointer);
         return string.Empty;
     }
 

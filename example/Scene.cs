@@ -73,6 +73,7 @@ public static class Scene
 
         // The car: body, visible wheels, wheel colliders (inactive in the garage) and centre of mass.
         GameObject car = m.carInMenu = new GameObject("Car", typeof(AudioSource));
+        car.GetComponent<AudioSource>().mute = true;
         Rigidbody body = car.AddComponent<Rigidbody>();
         body.mass = 1000;
         body.isKinematic = true;

@@ -33,6 +33,34 @@ public class RuleTests : Play
     }
 
     [Fact]
+    public void AFingerSlidingFromLeftToRightSteersRightWhileTheGasStaysHeld()
+    {
+        CarController car = main.carInMenu.GetComponent<CarController>();
+        StartRace();
+        Run("press UP", "press LEFT", "wait 0.1");
+        Assert.True(car.inputLeft);
+        Run("slide LEFT RIGHT", "wait 0.1");
+        Assert.True(car.inputRight && car.inputUp);
+        Assert.False(car.inputLeft);
+        Run("release LEFT", "wait 0.1");
+        Assert.False(car.inputRight || car.inputLeft);
+        Assert.True(car.inputUp);
+    }
+
+    [Fact]
+    public void TheEngineIsHeardOnlyInARaceWithSoundOn()
+    {
+        AudioSource engine = main.carInMenu.GetComponent<AudioSource>();
+        Assert.True(engine.mute);
+        Run("click SceneManager changeSoundOn", "click SceneManager gameStart");
+        Assert.True(engine.mute);
+        Run("click SceneManager gameStop", "click SceneManager changeSoundOn", "click SceneManager gameStart");
+        Assert.False(engine.mute);
+        Run("click SceneManager gamePause");
+        Assert.True(engine.mute);
+    }
+
+    [Fact]
     public void BrakingAtAStopSelectsReverseAndTheGasPedalBrakesBackToFirstGear()
     {
         StartRace();

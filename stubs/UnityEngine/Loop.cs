@@ -122,6 +122,10 @@ namespace UnityEngine
             {
                 Debug.LogError(e.InnerException);
             }
+            catch (Exception e) when (e is ArgumentException || e is TargetParameterCountException)
+            {
+                Debug.LogError(name + ": " + e.Message);
+            }
             return true;
         }
     }
