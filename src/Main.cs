@@ -736,12 +736,12 @@ public class Main : MonoBehaviour
 	{
 		if (counterCoinsPlus == true) 
 		{
-			counterCoinsTemp = a + Mathf.RoundToInt (c * Time.deltaTime);
+			counterCoinsTemp = a + Mathf.Max (1, Mathf.RoundToInt (c * Time.deltaTime));
 			if (counterCoinsTemp >= b) {counterCoinsTemp = b; counterCoinsActive = false; SaveFile ();}
 		} 
 		else 
 		{
-			counterCoinsTemp = a - Mathf.RoundToInt (c * Time.deltaTime);
+			counterCoinsTemp = a - Mathf.Max (1, Mathf.RoundToInt (c * Time.deltaTime));
 			if (counterCoinsTemp <= b) {counterCoinsTemp = b; counterCoinsActive = false; SaveFile ();}
 		}
 		textTotalCoins.text = counterCoinsTemp.ToString ("n0");
@@ -749,7 +749,7 @@ public class Main : MonoBehaviour
 
 	private void CounterCoins2 (int a, int b, int c)
 	{
-		counterCoins2Temp = a + Mathf.RoundToInt (c * Time.deltaTime);
+		counterCoins2Temp = a + Mathf.Max (1, Mathf.RoundToInt (c * Time.deltaTime));
 		if (counterCoins2Temp >= b) {counterCoins2Temp = b; counterCoins2Active = false;}
 		textCoinsFinish.text = counterCoins2Temp.ToString ("n0");
 	}

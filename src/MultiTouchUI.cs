@@ -30,33 +30,33 @@ public class MultiTouchUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
             if (pointersId[i] && pointersObject[i] == "RIGHT") right = true;
             if (pointersId[i] && pointersObject[i] == "DOWN") down = true;
             if (pointersId[i] && pointersObject[i] == "UP") up = true;
+        }
 
-            // Inputs 0 to 3 are LEFT, RIGHT, DOWN, UP; each is released when no held pointer is
-            // over that object.
-            if (left) {
-                carUIController.CarInputButtonPressed(0);
-            }
-            else {
-                carUIController.CarInputButtonUnPressed(0);
-            }
-            if (right) {
-                carUIController.CarInputButtonPressed(1);
-            }
-            else {
-                carUIController.CarInputButtonUnPressed(1);
-            }
-            if (down) {
-                carUIController.CarInputButtonPressed(2);
-            }
-            else {
-                carUIController.CarInputButtonUnPressed(2);
-            }
-            if (up) {
-                carUIController.CarInputButtonPressed(3);
-            }
-            else {
-                carUIController.CarInputButtonUnPressed(3);
-            }
+        // Inputs 0 to 3 are LEFT, RIGHT, DOWN, UP; each is released when no held pointer is
+        // over that object.
+        if (left) {
+            carUIController.CarInputButtonPressed(0);
+        }
+        else {
+            carUIController.CarInputButtonUnPressed(0);
+        }
+        if (right) {
+            carUIController.CarInputButtonPressed(1);
+        }
+        else {
+            carUIController.CarInputButtonUnPressed(1);
+        }
+        if (down) {
+            carUIController.CarInputButtonPressed(2);
+        }
+        else {
+            carUIController.CarInputButtonUnPressed(2);
+        }
+        if (up) {
+            carUIController.CarInputButtonPressed(3);
+        }
+        else {
+            carUIController.CarInputButtonUnPressed(3);
         }
     }
 
@@ -74,15 +74,18 @@ public class MultiTouchUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
     /// Sliding a finger onto another object switches which input that pointer holds.
     /// </summary>
     public void OnDrag(PointerEventData pointerEventData) {
-        UpdatePointer(pointerEventData.pointerId + 3, pointerEventData.pointerCurrentRaycast.gameObject.name);
+        GameObject over = pointerEventData.pointerCurrentRaycast.gameObject;
+        UpdatePointer(pointerEventData.pointerId + 3, over ? over.name : string.Empty);
     }
 
     public void UpdatePointer(int id, string obj) {
+        if (id >= pointersId.Length) return;
         pointersId[id] = true;
         pointersObject[id] = obj;
     }
 
     public void DeletePointer(int id) {
+        if (id >= pointersId.Length) return;
         pointersId[id] = false;
         pointersObject[id] = string.Empty;
     }

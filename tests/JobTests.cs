@@ -193,6 +193,11 @@ public class JobTests : Play
         Run("wait 3");
         Assert.Equal("panels: 7 12", Panels());
         Assert.Equal("1,000", Screen("textTimeScoreFinish"));
+        Run("click SceneManager gameStop");
+        StartRace();
+        Run("press UP", "wait 2", "press LEFT", "wait 0.1", "release LEFT", "wait 40");
+        Assert.InRange(Number("textCoinsFinish"), 1, 24);
+        Assert.Equal(Number("textTotalScoreFinish") / 10, Number("textCoinsFinish"));
     }
 
     [Fact]
@@ -328,6 +333,8 @@ public class JobTests : Play
         Assert.Equal("a", Screen("textButtonIAP0"));
         Assert.Equal("b", Screen("textButtonIAP1"));
         Assert.Equal("c", Screen("textButtonIAP2"));
+        Run("click SceneManager getMoney 10", "wait 1");
+        Assert.Equal("100,010", Screen("textTotalCoins"));
         Run("click SceneManager getMoney 99999999", "wait 1.1");
         Assert.Equal("99,999,999", Screen("textTotalCoins"));
     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
@@ -42,7 +43,9 @@ public class RuleTests : Play
         Run("slide LEFT RIGHT", "wait 0.1");
         Assert.True(car.inputRight && car.inputUp);
         Assert.False(car.inputLeft);
-        Run("release LEFT", "wait 0.1");
+        Run("release LEFT", "press RIGHT", "wait 0.1");
+        GameObject.Find("RIGHT").transform.parent.GetComponent<MultiTouchUI>().OnDrag(new PointerEventData { pointerId = 1 });
+        Run("wait 0.1");
         Assert.False(car.inputRight || car.inputLeft);
         Assert.True(car.inputUp);
     }

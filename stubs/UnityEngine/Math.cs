@@ -222,6 +222,7 @@ namespace UnityEngine
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Sign(float f) { return f >= 0 ? 1 : -1; }
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
+        public static int Max(int a, int b) { return a > b ? a : b; }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
         public static float Clamp01(float value) { return Clamp(value, 0, 1); }
