@@ -231,7 +231,7 @@ public class CarController : MonoBehaviour {
 		}
 
 		// centerOfMass is in local space, hence the inverse transform.
-		_rigidbody.centerOfMass = transform.InverseTransformPoint(COM.transform.position);
+		_rigidbody.centerOfMass = transform.InverseTransformPoint(COM.position);
 		orgSteerAngle = steerAngle;
 		
 		// Must run before the first FixedUpdate, which indexes gearSpeed and engineTorqueCurve.
@@ -631,7 +631,7 @@ public class CarController : MonoBehaviour {
 					// over-revved. For gear 2 of 6 at 220: 0.167 at 0, 0.875 at 36.7, 0.1 at 73.3,
 					// -3 at 146.7.
 					engineTorqueCurve[i].MoveKey(0, new Keyframe(0, Mathf.Lerp(0.25f, 0, (float)(i + 1)/totalGears)));
-					engineTorqueCurve[i].AddKey(Mathf.Lerp(0, maxspeed / 1f, (float) i / totalGears), Mathf.Lerp(1f, 0.25f, (float) i / totalGears));
+					engineTorqueCurve[i].AddKey(Mathf.Lerp(0, maxspeed, (float) i / totalGears), Mathf.Lerp(1f, 0.25f, (float) i / totalGears));
 					engineTorqueCurve[i].AddKey(gearSpeed[i], 0.1f);
 					engineTorqueCurve[i].AddKey(gearSpeed[i]*2.0f, -3f);
 					engineTorqueCurve[i].postWrapMode = WrapMode.Clamp;
@@ -641,8 +641,8 @@ public class CarController : MonoBehaviour {
 					// First gear is flat at 1 up to gearSpeed[0], then falls to 0 by Lerp(25,
 					// maxspeed, 1/totalGears): 57.5 for 220 and 6 gears.
 					engineTorqueCurve[i].MoveKey(0, new Keyframe(0, 1));
-					engineTorqueCurve[i].AddKey(Mathf.Lerp(0, maxspeed / 1f, (float)(i+1) / totalGears), 1);
-					engineTorqueCurve[i].AddKey(Mathf.Lerp(25f, maxspeed / 1f, (float)(i+1) / totalGears), 0);
+					engineTorqueCurve[i].AddKey(Mathf.Lerp(0, maxspeed, (float)(i+1) / totalGears), 1);
+					engineTorqueCurve[i].AddKey(Mathf.Lerp(25f, maxspeed, (float)(i+1) / totalGears), 0);
 					engineTorqueCurve[i].postWrapMode = WrapMode.Clamp;
 				}
 			}

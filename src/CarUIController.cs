@@ -55,7 +55,7 @@ public class CarUIController : MonoBehaviour
             }
             else
             {
-                textGear.text = ((int)(carController.currentGear + 1)).ToString();
+                textGear.text = (carController.currentGear + 1).ToString();
             }
 
         }
@@ -157,18 +157,18 @@ public class CarUIController : MonoBehaviour
 		{
             isButton2 = true;
 			// Pressed pedals show at 0.3 alpha, released at 0.5.
-			Color tempColor = imagePedalBrake.GetComponent<Image>().color;
+			Color tempColor = imagePedalBrake.color;
 			tempColor.a = 0.3f;
-			imagePedalBrake.GetComponent<Image>().color = tempColor;
+			imagePedalBrake.color = tempColor;
             if (inputIsActive)
                 carController.inputDown = true;
 		}
 		if(val == 3)
 		{
             isButton3 = true;
-			Color tempColor = imagePedalGas.GetComponent<Image>().color;
+			Color tempColor = imagePedalGas.color;
 			tempColor.a = 0.3f;
-			imagePedalGas.GetComponent<Image>().color = tempColor;
+			imagePedalGas.color = tempColor;
             if (inputIsActive)
                 carController.inputUp = true;
 		}
@@ -191,18 +191,18 @@ public class CarUIController : MonoBehaviour
         if(val == 2)
 		{
             isButton2 = false;
-			Color tempColor = imagePedalBrake.GetComponent<Image>().color;
+			Color tempColor = imagePedalBrake.color;
 			tempColor.a = 0.5f;
-			imagePedalBrake.GetComponent<Image>().color = tempColor;
+			imagePedalBrake.color = tempColor;
             if (inputIsActive)
                 carController.inputDown = false;
         }
 		if(val == 3)
 		{
             isButton3 = false;
-			Color tempColor = imagePedalGas.GetComponent<Image>().color;
+			Color tempColor = imagePedalGas.color;
 			tempColor.a = 0.5f;
-			imagePedalGas.GetComponent<Image>().color = tempColor;
+			imagePedalGas.color = tempColor;
             if (inputIsActive)
                 carController.inputUp = false;
         }

@@ -319,7 +319,7 @@ public class Main : MonoBehaviour
 			textPointsEdgeClear.color = temp; 
 
 			float v = -230 + (timerGCurTime [5] / timerGTargetTime [5] * 100); 
-			textPointsEdgeClear.GetComponent<Text> ().transform.localPosition = new Vector3 (textPointsEdgeClear.transform.parent.parent.GetComponent<RectTransform>().rect.width - 175f, v, 0);
+			textPointsEdgeClear.transform.localPosition = new Vector3 (textPointsEdgeClear.transform.parent.parent.GetComponent<RectTransform>().rect.width - 175f, v, 0);
 
 			textPointsEdgeClear.transform.GetChild (0).GetComponent<Image> ().color = temp; 
 		}
@@ -335,7 +335,7 @@ public class Main : MonoBehaviour
 			if (temp.g > 0.11764706f) {
 				v = -230 + (timerGCurTime [6] / timerGTargetTime [6] * 100);
 			}
-			textPointsDriftClear.GetComponent<Text> ().transform.localPosition = new Vector3 (680, v, 0);
+			textPointsDriftClear.transform.localPosition = new Vector3 (680, v, 0);
 		}
 		if (timerG [10] == true) 
 		{
@@ -345,7 +345,7 @@ public class Main : MonoBehaviour
 			textPlusTimeTrial.color = temp; 
 
 			float v = -230 + (timerGCurTime [10] / timerGTargetTime [10] * 100); 
-			textPlusTimeTrial.GetComponent<Text> ().transform.localPosition = new Vector3 (textPlusTimeTrial.transform.parent.parent.GetComponent<RectTransform>().rect.width / 2, v, 0);
+			textPlusTimeTrial.transform.localPosition = new Vector3 (textPlusTimeTrial.transform.parent.parent.GetComponent<RectTransform>().rect.width / 2, v, 0);
 		}
 
 		if (carStatus == "menu") 
@@ -413,7 +413,7 @@ public class Main : MonoBehaviour
 		{
 			BodyInMenu.GetComponent<MeshFilter> ().mesh = carMesh [car]; 
 			mirrorBody.GetComponent<MeshFilter> ().mesh = carMesh [car];
-			BoxCollider[] bcArray = BodyInMenu.GetComponents<BoxCollider> () as BoxCollider[]; 
+			BoxCollider[] bcArray = BodyInMenu.GetComponents<BoxCollider> (); 
 			foreach (BoxCollider bc in bcArray) {Destroy (bc);} 
 			BodyInMenu.AddComponent<BoxCollider>();
 			BoxCollider temp = BodyInMenu.AddComponent<BoxCollider>();
@@ -486,15 +486,15 @@ public class Main : MonoBehaviour
 			Wheel_BL.transform.position = WheelBRInMenuPos [car];
 			Wheel_BL.transform.position = new Vector3 (-Wheel_BL.transform.position.x,Wheel_BL.transform.position.y, Wheel_BL.transform.position.z);
 
-			mirrorWheelFR.transform.parent.transform.position = Wheel_FL.transform.position;
-			mirrorWheelFL.transform.parent.transform.position = Wheel_FR.transform.position;
-			mirrorWheelBR.transform.parent.transform.position = Wheel_BL.transform.position;
-			mirrorWheelBL.transform.parent.transform.position = Wheel_BR.transform.position;
+			mirrorWheelFR.transform.parent.position = Wheel_FL.transform.position;
+			mirrorWheelFL.transform.parent.position = Wheel_FR.transform.position;
+			mirrorWheelBR.transform.parent.position = Wheel_BL.transform.position;
+			mirrorWheelBL.transform.parent.position = Wheel_BR.transform.position;
 
-			mirrorWheelFR.transform.parent.transform.rotation = WheelFRInMenu.transform.rotation;
-			mirrorWheelFL.transform.parent.transform.rotation = WheelFLInMenu.transform.rotation;
-			mirrorWheelBR.transform.parent.transform.rotation = WheelBRInMenu.transform.rotation;
-			mirrorWheelBL.transform.parent.transform.rotation = WheelBLInMenu.transform.rotation;
+			mirrorWheelFR.transform.parent.rotation = WheelFRInMenu.transform.rotation;
+			mirrorWheelFL.transform.parent.rotation = WheelFLInMenu.transform.rotation;
+			mirrorWheelBR.transform.parent.rotation = WheelBRInMenu.transform.rotation;
+			mirrorWheelBL.transform.parent.rotation = WheelBLInMenu.transform.rotation;
 
 			carInMenu.transform.position = carInMenuPos [car];
 			mirrorInMenu.transform.position = -carInMenuPos [car];
@@ -1379,14 +1379,14 @@ public class Main : MonoBehaviour
 		{
 			Color temp = new Color(); 
 			temp = textPointsEdgeClear.color; temp.a = 1; textPointsEdgeClear.color = temp; 
-			textPointsEdgeClear.GetComponent<Text> ().transform.localPosition = new Vector3 (textPointsEdgeClear.transform.parent.parent.GetComponent<RectTransform>().rect.width - 175f, -230, 0);
+			textPointsEdgeClear.transform.localPosition = new Vector3 (textPointsEdgeClear.transform.parent.parent.GetComponent<RectTransform>().rect.width - 175f, -230, 0);
 			textPointsEdgeClear.transform.GetChild (0).GetComponent<Image> ().color = temp;  
 		}
 		if (val == 6) 
 		{
 			Color temp = new Color();
 			temp = textPointsDriftClear.color; temp.a = 1; textPointsDriftClear.color = temp; 
-			textPointsDriftClear.GetComponent<Text> ().transform.localPosition = new Vector3 (680, -230, 0);
+			textPointsDriftClear.transform.localPosition = new Vector3 (680, -230, 0);
 		}
 		if (val == 8) {textStoreButton0.text = localiz[curLanguage, 44]; if (rewardBasedVideo.IsLoaded()) {textStoreButton0.text = localiz[curLanguage, 17];}}
 		if (val == 9) {btnAdOnFinish.SetActive(false); if (rewardBasedVideo.IsLoaded()) {btnAdOnFinish.SetActive(true);}}
@@ -1395,7 +1395,7 @@ public class Main : MonoBehaviour
 			Color temp = new Color();
 			temp = textPlusTimeTrial.color; temp.a = 1; textPlusTimeTrial.color = temp; 
 			textPlusTimeTrial.text = "+10''";
-			textPlusTimeTrial.GetComponent<Text> ().transform.localPosition = new Vector3 (textPlusTimeTrial.transform.parent.parent.GetComponent<RectTransform>().rect.width / 2, -230, 0);
+			textPlusTimeTrial.transform.localPosition = new Vector3 (textPlusTimeTrial.transform.parent.parent.GetComponent<RectTransform>().rect.width / 2, -230, 0);
 		}
 	}
 

@@ -6,7 +6,7 @@ public class TrialRot : MonoBehaviour {
 
     private void Update() {
         // Spins the parent, not this object, at 60 degrees per second.
-        transform.parent.gameObject.transform.Rotate(Vector3.up * Time.deltaTime * 60f);
+        transform.parent.Rotate(Vector3.up * Time.deltaTime * 60f);
     }
 
     void OnTriggerEnter(Collider collider) {
