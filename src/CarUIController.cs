@@ -77,7 +77,7 @@ public class CarUIController : MonoBehaviour
             tempTime = 30 + main.bonusTime - main.timerGCurTime[1];
             if (tempTime > 0)
             {
-                System.TimeSpan duration = System.TimeSpan.FromSeconds(30 + main.bonusTime - main.timerGCurTime[1]);
+                System.TimeSpan duration = System.TimeSpan.FromSeconds(tempTime);
                 textTimer.text = duration.Minutes.ToString("00") + ":" + duration.Seconds.ToString("00") + "." + (duration.Milliseconds / 10).ToString("00");
             }
             else

@@ -313,8 +313,7 @@ public class Main : MonoBehaviour
 
 		if (timerG [5] == true) 
 		{
-			Color temp = new Color ();
-			temp = textPointsEdgeClear.color; 
+			Color temp = textPointsEdgeClear.color; 
 			temp.a = 1 - (timerGCurTime [5] / timerGTargetTime [5]); 
 			textPointsEdgeClear.color = temp; 
 
@@ -325,8 +324,7 @@ public class Main : MonoBehaviour
 		}
 		if (timerG [6] == true) 
 		{
-			Color temp = new Color ();
-			temp = textPointsDriftClear.color; 
+			Color temp = textPointsDriftClear.color; 
 			temp.a = 1 - (timerGCurTime [6] / timerGTargetTime [6]); 
 			textPointsDriftClear.color = temp; 
 
@@ -339,8 +337,7 @@ public class Main : MonoBehaviour
 		}
 		if (timerG [10] == true) 
 		{
-			Color temp = new Color ();
-			temp = textPlusTimeTrial.color; 
+			Color temp = textPlusTimeTrial.color; 
 			temp.a = 1 - (timerGCurTime [10] / timerGTargetTime [10]); 
 			textPlusTimeTrial.color = temp; 
 
@@ -832,16 +829,14 @@ public class Main : MonoBehaviour
 	{
 		if (customizePart == "body") 
 		{
-			Color tempColor = new Color ();
-			tempColor = panelCustomizeButtons.transform.GetChild(id).GetComponent<Image>().color;
+			Color tempColor = panelCustomizeButtons.transform.GetChild(id).GetComponent<Image>().color;
 			if (id > 0) {SetCarTextureColor (0, 24, 8, 32, tempColor.r, tempColor.g, tempColor.b);}
 			else {SetCarTextureColor (0, 24, 8, 32, 0.78f, 0.78f, 0.78f);}
 			carBodyColor [car] = id;
 		}
 		if (customizePart == "wheel") 
 		{
-			Color tempColor = new Color ();
-			tempColor = panelCustomizeButtons.transform.GetChild(id).GetComponent<Image>().color;
+			Color tempColor = panelCustomizeButtons.transform.GetChild(id).GetComponent<Image>().color;
 			if (id > 0) {SetCarTextureColor (16, 16, 24, 24, tempColor.r, tempColor.g, tempColor.b);}
 			else {SetCarTextureColor (16, 16, 24, 24, 0.78f, 0.78f, 0.78f);}
 			carWheelColor [car] = id;
@@ -1285,13 +1280,11 @@ public class Main : MonoBehaviour
 
 		for (int i = 0; i < panel.Length; i++) {if (panel [i].activeSelf) {panelStatus [i] = true;} else {panelStatus[i] = false;} panel [i].SetActive (true);}
 
-		Localization[] LAll = FindObjectsOfType<Localization>(); 
+		Localization[] labels = FindObjectsOfType<Localization>(); 
 
-		for (int i = 0; i < LAll.Length; i++) 
+		for (int i = 0; i < labels.Length; i++) 
 		{
-			int tempElement = LAll [i].GetComponent<Localization>().element;
-			string tempStr = localiz [curLanguage, tempElement];
-			LAll [i].GetComponent<Localization>().changeText (tempStr);
+			labels [i].changeText (localiz [curLanguage, labels [i].element]);
 		}
 
 		for (int i = 0; i < panel.Length; i++) {if (panelStatus [i]) {panel [i].SetActive (true);} else {panel [i].SetActive (false);}}
@@ -1377,23 +1370,20 @@ public class Main : MonoBehaviour
 		if (val == 4) {timerGEnd (3);} 
 		if (val == 5) 
 		{
-			Color temp = new Color(); 
-			temp = textPointsEdgeClear.color; temp.a = 1; textPointsEdgeClear.color = temp; 
+			Color temp = textPointsEdgeClear.color; temp.a = 1; textPointsEdgeClear.color = temp; 
 			textPointsEdgeClear.transform.localPosition = new Vector3 (textPointsEdgeClear.transform.parent.parent.GetComponent<RectTransform>().rect.width - 175f, -230, 0);
 			textPointsEdgeClear.transform.GetChild (0).GetComponent<Image> ().color = temp;  
 		}
 		if (val == 6) 
 		{
-			Color temp = new Color();
-			temp = textPointsDriftClear.color; temp.a = 1; textPointsDriftClear.color = temp; 
+			Color temp = textPointsDriftClear.color; temp.a = 1; textPointsDriftClear.color = temp; 
 			textPointsDriftClear.transform.localPosition = new Vector3 (680, -230, 0);
 		}
 		if (val == 8) {textStoreButton0.text = localiz[curLanguage, 44]; if (rewardBasedVideo.IsLoaded()) {textStoreButton0.text = localiz[curLanguage, 17];}}
 		if (val == 9) {btnAdOnFinish.SetActive(false); if (rewardBasedVideo.IsLoaded()) {btnAdOnFinish.SetActive(true);}}
 		if (val == 10) 
 		{
-			Color temp = new Color();
-			temp = textPlusTimeTrial.color; temp.a = 1; textPlusTimeTrial.color = temp; 
+			Color temp = textPlusTimeTrial.color; temp.a = 1; textPlusTimeTrial.color = temp; 
 			textPlusTimeTrial.text = "+10''";
 			textPlusTimeTrial.transform.localPosition = new Vector3 (textPlusTimeTrial.transform.parent.parent.GetComponent<RectTransform>().rect.width / 2, -230, 0);
 		}
@@ -1409,21 +1399,18 @@ public class Main : MonoBehaviour
 		if (val == 4) {timerGCurTime [4] = timerGTargetTime [4] + 1;}
 		if (val == 5) 
 		{
-			Color temp = new Color();
-			temp = textPointsEdgeClear.color; temp.a = 0; textPointsEdgeClear.color = temp;
+			Color temp = textPointsEdgeClear.color; temp.a = 0; textPointsEdgeClear.color = temp;
 			textPointsEdgeClear.text = string.Empty;
 			textPointsEdgeClear.transform.GetChild (0).GetComponent<Image> ().color = temp;  
 		}
 		if (val == 6) 
 		{
-			Color temp = new Color();
-			temp = textPointsDriftClear.color; temp.a = 0; textPointsDriftClear.color = temp;
+			Color temp = textPointsDriftClear.color; temp.a = 0; textPointsDriftClear.color = temp;
 			textPointsDriftClear.text = string.Empty;
 		}
 		if (val == 10) 
 		{
-			Color temp = new Color();
-			temp = textPlusTimeTrial.color; temp.a = 0; textPlusTimeTrial.color = temp;
+			Color temp = textPlusTimeTrial.color; temp.a = 0; textPlusTimeTrial.color = temp;
 			textPlusTimeTrial.text = string.Empty;
 		}
 	} 
@@ -1439,8 +1426,7 @@ public class Main : MonoBehaviour
 		{
 			if (driftScoreInGameTemp >= 1) 
 			{
-				Color temp = new Color();
-				temp = textPointsDriftClear.color; temp.r = 0.7254902f; temp.g = 0.09803922f; temp.b = 0.2549020f; textPointsDriftClear.color = temp; 
+				Color temp = textPointsDriftClear.color; temp.r = 0.7254902f; temp.g = 0.09803922f; temp.b = 0.2549020f; textPointsDriftClear.color = temp; 
 
 				int val = Mathf.FloorToInt(driftScoreInGameTemp / 1000);
 				if (val > 9) {val = 9;}
@@ -1474,8 +1460,7 @@ public class Main : MonoBehaviour
 				int val = Mathf.FloorToInt (driftScoreInGameTemp / 1000);
 				if (val > 9) {val = 9;}
 				driftScoreInGame += driftScoreInGameTemp * (val + 1); 
-				Color temp = new Color(); 
-				temp = textPointsDriftClear.color; temp.r = 1; temp.g = 1; temp.b = 1; textPointsDriftClear.color = temp; 
+				Color temp = textPointsDriftClear.color; temp.r = 1; temp.g = 1; temp.b = 1; textPointsDriftClear.color = temp; 
 				textPointsDriftClear.text = "+" + ((driftScoreInGameTemp * (val + 1))).ToString("n0"); 
 				driftScoreInGameTemp = 0; 
 				timerGStart (6);
