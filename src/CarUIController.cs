@@ -27,7 +27,7 @@ public class CarUIController : MonoBehaviour
     CarController carController;
     Main main;
     bool inputIsActive;
-    private float tempTime;
+    private float timeLeft;
     void Start()
 	{
 		isButton0 = false;
@@ -74,10 +74,10 @@ public class CarUIController : MonoBehaviour
         if (main.levelMode[main.level] == 1)
         {
             // Mode 1 counts down from 30 s plus bonusTime.
-            tempTime = 30 + main.bonusTime - main.timerGCurTime[1];
-            if (tempTime > 0)
+            timeLeft = 30 + main.bonusTime - main.timerGCurTime[1];
+            if (timeLeft > 0)
             {
-                System.TimeSpan duration = System.TimeSpan.FromSeconds(tempTime);
+                System.TimeSpan duration = System.TimeSpan.FromSeconds(timeLeft);
                 textTimer.text = duration.Minutes.ToString("00") + ":" + duration.Seconds.ToString("00") + "." + (duration.Milliseconds / 10).ToString("00");
             }
             else

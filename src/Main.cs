@@ -306,9 +306,9 @@ public class Main : MonoBehaviour
 		if (timerG [1] == true) 
 		{
 			if (carInMenu.transform.position.y < -1) {gameStop ();}
-			float a = carInMenu.transform.position.x * -1 / 50 * 175 / 2.5f;
-			float b = carInMenu.transform.position.z * -1 / 50 * 105 / 1.5f;
-			dot.transform.localPosition = new Vector3 (dot.transform.parent.parent.GetComponent<RectTransform>().rect.width - 205 + a, -285 + b, 0);
+			float mapX = carInMenu.transform.position.x * -1 / 50 * 175 / 2.5f;
+			float mapY = carInMenu.transform.position.z * -1 / 50 * 105 / 1.5f;
+			dot.transform.localPosition = new Vector3 (dot.transform.parent.parent.GetComponent<RectTransform>().rect.width - 205 + mapX, -285 + mapY, 0);
 		}
 
 		if (timerG [5] == true) 
@@ -729,25 +729,25 @@ public class Main : MonoBehaviour
 		counterCoins2Active = true;
 	}
 
-	private void CounterCoins (int a, int b, int c)
+	private void CounterCoins (int current, int end, int amount)
 	{
 		if (counterCoinsPlus == true) 
 		{
-			counterCoinsTemp = a + Mathf.Max (1, Mathf.RoundToInt (c * Time.deltaTime));
-			if (counterCoinsTemp >= b) {counterCoinsTemp = b; counterCoinsActive = false; SaveFile ();}
+			counterCoinsTemp = current + Mathf.Max (1, Mathf.RoundToInt (amount * Time.deltaTime));
+			if (counterCoinsTemp >= end) {counterCoinsTemp = end; counterCoinsActive = false; SaveFile ();}
 		} 
 		else 
 		{
-			counterCoinsTemp = a - Mathf.Max (1, Mathf.RoundToInt (c * Time.deltaTime));
-			if (counterCoinsTemp <= b) {counterCoinsTemp = b; counterCoinsActive = false; SaveFile ();}
+			counterCoinsTemp = current - Mathf.Max (1, Mathf.RoundToInt (amount * Time.deltaTime));
+			if (counterCoinsTemp <= end) {counterCoinsTemp = end; counterCoinsActive = false; SaveFile ();}
 		}
 		textTotalCoins.text = counterCoinsTemp.ToString ("n0");
 	}
 
-	private void CounterCoins2 (int a, int b, int c)
+	private void CounterCoins2 (int current, int end, int amount)
 	{
-		counterCoins2Temp = a + Mathf.Max (1, Mathf.RoundToInt (c * Time.deltaTime));
-		if (counterCoins2Temp >= b) {counterCoins2Temp = b; counterCoins2Active = false;}
+		counterCoins2Temp = current + Mathf.Max (1, Mathf.RoundToInt (amount * Time.deltaTime));
+		if (counterCoins2Temp >= end) {counterCoins2Temp = end; counterCoins2Active = false;}
 		textCoinsFinish.text = counterCoins2Temp.ToString ("n0");
 	}
 
@@ -906,9 +906,9 @@ public class Main : MonoBehaviour
 		Level_root.SetActive(true);
 		shadowObject.SetActive(true);
 
-		bool active = true; 
-		if (level == 0 || level == 1 || level == 2 || level == 3) {active = true;}
-		if (level == 4 || level == 5 || level == 6 || level == 7) {active = false;}
+		bool lapRace = true; 
+		if (level == 0 || level == 1 || level == 2 || level == 3) {lapRace = true;}
+		if (level == 4 || level == 5 || level == 6 || level == 7) {lapRace = false;}
 
 		if (level == 0 || level == 4) 
 		{
@@ -922,7 +922,7 @@ public class Main : MonoBehaviour
 
 			spawn.transform.position = new Vector3 (-59, 1, -17); 
 			mark.transform.position = new Vector3 (-59, 0.015f, -17); 
-			if (active) {spawn.transform.rotation = Quaternion.Euler(0, 122, 0); mark.transform.rotation = Quaternion.Euler(0, 122, 0);} 
+			if (lapRace) {spawn.transform.rotation = Quaternion.Euler(0, 122, 0); mark.transform.rotation = Quaternion.Euler(0, 122, 0);} 
 			else {spawn.transform.rotation = Quaternion.Euler(0, -58, 0); mark.transform.rotation = Quaternion.Euler(0, -58, 0);}
 
 			if (level == 0) {miniMap.GetComponent<Image> ().sprite = miniMap0;} 
@@ -941,7 +941,7 @@ public class Main : MonoBehaviour
 
 			spawn.transform.position = new Vector3 (11.5f, 1, 31.5f); 
 			mark.transform.position = new Vector3 (11.5f, 0.015f, 31.5f); 
-			if (active == false) {spawn.transform.rotation = Quaternion.Euler(0, 64, 0); mark.transform.rotation = Quaternion.Euler(0, 64, 0);} 
+			if (lapRace == false) {spawn.transform.rotation = Quaternion.Euler(0, 64, 0); mark.transform.rotation = Quaternion.Euler(0, 64, 0);} 
 			else {spawn.transform.rotation = Quaternion.Euler(0, -116, 0); mark.transform.rotation = Quaternion.Euler(0, -116, 0);}
 
 			if (level == 1) {miniMap.GetComponent<Image> ().sprite = miniMap1;} 
@@ -960,7 +960,7 @@ public class Main : MonoBehaviour
 
 			spawn.transform.position = new Vector3 (71, 1, 25); 
 			mark.transform.position = new Vector3 (71, 0.015f, 25); 
-			if (active) {spawn.transform.rotation = Quaternion.Euler(0, 67, 0); mark.transform.rotation = Quaternion.Euler(0, 67, 0);} 
+			if (lapRace) {spawn.transform.rotation = Quaternion.Euler(0, 67, 0); mark.transform.rotation = Quaternion.Euler(0, 67, 0);} 
 			else {spawn.transform.rotation = Quaternion.Euler(0, -113, 0); mark.transform.rotation = Quaternion.Euler(0, -113, 0);}
 
 			if (level == 2) {miniMap.GetComponent<Image> ().sprite = miniMap2;} 
@@ -979,7 +979,7 @@ public class Main : MonoBehaviour
 
 			spawn.transform.position = new Vector3 (36, 1, -13.5f); 
 			mark.transform.position = new Vector3 (36, 0.015f, -13.5f); 
-			if (active == false) {spawn.transform.rotation = Quaternion.Euler(0, -45.5f, 0); mark.transform.rotation = Quaternion.Euler(0, -45.5f, 0);} 
+			if (lapRace == false) {spawn.transform.rotation = Quaternion.Euler(0, -45.5f, 0); mark.transform.rotation = Quaternion.Euler(0, -45.5f, 0);} 
 			else {spawn.transform.rotation = Quaternion.Euler(0, 134.5f, 0); mark.transform.rotation = Quaternion.Euler(0, 134.5f, 0);}
 
 			if (level == 3) {miniMap.GetComponent<Image> ().sprite = miniMap3;} 
@@ -1033,9 +1033,9 @@ public class Main : MonoBehaviour
 		ShowPanel(5);
 		pauseButton.SetActive(false);
 
-		float a = carInMenu.transform.position.x * -1 / 50 * 175 / 2.5f;
-		float bPos = carInMenu.transform.position.z * -1 / 50 * 105 / 1.5f;
-		dot.transform.localPosition = new Vector3 (dot.transform.parent.parent.GetComponent<RectTransform>().rect.width - 205 + a, -285 + bPos, 0);
+		float mapX = carInMenu.transform.position.x * -1 / 50 * 175 / 2.5f;
+		float mapY = carInMenu.transform.position.z * -1 / 50 * 105 / 1.5f;
+		dot.transform.localPosition = new Vector3 (dot.transform.parent.parent.GetComponent<RectTransform>().rect.width - 205 + mapX, -285 + mapY, 0);
 
 		for (int i = 0; i < 8; i++) {multiTouchUI.DeletePointer(i);}
 
@@ -1498,39 +1498,39 @@ public class Main : MonoBehaviour
 	{
 		textCoinsFinish.text = 0.ToString("n0");
 
-		float tempTime = 0;
+		float timeScore = 0;
 		if (levelMode [level] == 0) 
 		{
-			tempTime = ((levelLength [level] * levelLaps [level] / 10f) - timerGCurTime[1]) * 100;
+			timeScore = ((levelLength [level] * levelLaps [level] / 10f) - timerGCurTime[1]) * 100;
 		}
 		else 
 		{
-			tempTime = bonusTime * 100;
+			timeScore = bonusTime * 100;
 		}
 
-		textTimeScoreFinish.text = Mathf.FloorToInt(tempTime).ToString("n0");
+		textTimeScoreFinish.text = Mathf.FloorToInt(timeScore).ToString("n0");
 		textDriftScoreFinish.text = Mathf.FloorToInt(driftScoreInGame).ToString("n0");
 		textEdgeScoreFinish.text = Mathf.FloorToInt(edgeScoreInGame).ToString("n0");
 
-		float tempScore = tempTime + driftScoreInGame; 
+		float totalScore = timeScore + driftScoreInGame; 
 
-		if (tempScore < 0) 
+		if (totalScore < 0) 
 		{
-			tempScore = 0;
+			totalScore = 0;
 		} 
-		textTotalScoreFinish.text = Mathf.FloorToInt(tempScore).ToString("n0");
+		textTotalScoreFinish.text = Mathf.FloorToInt(totalScore).ToString("n0");
 
 		textNewBestScoreFinish.enabled = false;
-		if (tempScore > levelBestScore [level]) 
+		if (totalScore > levelBestScore [level]) 
 		{
-			levelBestScore [level] = Mathf.FloorToInt(tempScore);
+			levelBestScore [level] = Mathf.FloorToInt(totalScore);
 			textNewBestScoreFinish.enabled = true;
 			SaveFile ();
 		}
 
-		float multiplier = 0;
-		if (tempScore > 0) {multiplier = tempScore / 10;}
-		getMoneyOnFinish(Mathf.FloorToInt(edgeScoreInGame + multiplier));
+		float scoreCoins = 0;
+		if (totalScore > 0) {scoreCoins = totalScore / 10;}
+		getMoneyOnFinish(Mathf.FloorToInt(edgeScoreInGame + scoreCoins));
 	}
 
 	public void CollideWithFence() 
@@ -1587,11 +1587,11 @@ public class Main : MonoBehaviour
 		RequestRewardBasedVideo (); 
 	}
 
-	public void buttonsTextIAP(string a, string b, string c)
+	public void buttonsTextIAP(string label0, string label1, string label2)
 	{
-		textButtonIAP0.text = a;
-		textButtonIAP1.text = b;
-		textButtonIAP2.text = c;
+		textButtonIAP0.text = label0;
+		textButtonIAP1.text = label1;
+		textButtonIAP2.text = label2;
 	}
 
 	public void bonusTranslate()
@@ -1631,8 +1631,8 @@ public class Main : MonoBehaviour
 
 		if (bonusIndex >= 10) {bonusTimeTrial.SetActive(false); dotBonus.SetActive (false);}
 
-		float a = bonusTimeTrial.transform.position.x * -1 / 50 * 175 / 2.5f;
-		float b = bonusTimeTrial.transform.position.z * -1 / 50 * 105 / 1.5f;
-		dotBonus.transform.localPosition = new Vector3 (dotBonus.transform.parent.parent.GetComponent<RectTransform>().rect.width - 205 + a, -285 + b, 0);
+		float mapX = bonusTimeTrial.transform.position.x * -1 / 50 * 175 / 2.5f;
+		float mapY = bonusTimeTrial.transform.position.z * -1 / 50 * 105 / 1.5f;
+		dotBonus.transform.localPosition = new Vector3 (dotBonus.transform.parent.parent.GetComponent<RectTransform>().rect.width - 205 + mapX, -285 + mapY, 0);
 	}
 }

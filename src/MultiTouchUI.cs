@@ -12,7 +12,7 @@ public class MultiTouchUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
     /// Slot i holds whether pointer i is down and the name of the object it last hit; both arrays
     /// stay index-aligned.
     /// </summary>
-    private bool[] pointersId = new bool[8];
+    private bool[] pointersDown = new bool[8];
     private string[] pointersObject = { string.Empty , string.Empty , string.Empty , string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, };
 
     private void Start() {
@@ -25,11 +25,11 @@ public class MultiTouchUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
         bool down = false;
         bool up = false;
 
-        for (var i = 0; i < pointersId.Length; i++) {
-            if (pointersId[i] && pointersObject[i] == "LEFT") left = true;
-            if (pointersId[i] && pointersObject[i] == "RIGHT") right = true;
-            if (pointersId[i] && pointersObject[i] == "DOWN") down = true;
-            if (pointersId[i] && pointersObject[i] == "UP") up = true;
+        for (var i = 0; i < pointersDown.Length; i++) {
+            if (pointersDown[i] && pointersObject[i] == "LEFT") left = true;
+            if (pointersDown[i] && pointersObject[i] == "RIGHT") right = true;
+            if (pointersDown[i] && pointersObject[i] == "DOWN") down = true;
+            if (pointersDown[i] && pointersObject[i] == "UP") up = true;
         }
 
         // Inputs 0 to 3 are LEFT, RIGHT, DOWN, UP; each is released when no held pointer is
@@ -78,15 +78,15 @@ public class MultiTouchUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
         UpdatePointer(pointerEventData.pointerId + 3, over ? over.name : string.Empty);
     }
 
-    public void UpdatePointer(int id, string obj) {
-        if (id >= pointersId.Length) return;
-        pointersId[id] = true;
-        pointersObject[id] = obj;
+    public void UpdatePointer(int id, string objectName) {
+        if (id >= pointersDown.Length) return;
+        pointersDown[id] = true;
+        pointersObject[id] = objectName;
     }
 
     public void DeletePointer(int id) {
-        if (id >= pointersId.Length) return;
-        pointersId[id] = false;
+        if (id >= pointersDown.Length) return;
+        pointersDown[id] = false;
         pointersObject[id] = string.Empty;
     }
 }
